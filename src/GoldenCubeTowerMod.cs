@@ -27,6 +27,7 @@ namespace GoldenCubeTower
         public override void WriteSettings()
         {
             base.WriteSettings();
+            RecipePatch.UpdateRecipeOnSettingsChange();
         }
 
         public override string SettingsCategory()
