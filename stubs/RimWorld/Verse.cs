@@ -207,11 +207,10 @@ public static class Scribe_Values
 
     public static void Look<T>(ref T value, string label, T defaultValue)
     {
-        XElement saved = node.Element(label);
         if (saving)
             node.Add(new XElement(label, Convert.ToString(value, CultureInfo.InvariantCulture)));
         else
-            value = saved == null ? defaultValue : (T)Convert.ChangeType(saved.Value, typeof(T), CultureInfo.InvariantCulture);
+            value = node.Element(label) is XElement saved ? (T)Convert.ChangeType(saved.Value, typeof(T), CultureInfo.InvariantCulture) : defaultValue;
     }
 }
 
