@@ -18,7 +18,8 @@ public static class Host
         Resetting?.Invoke();
         TicksGame = 0;
         List<Type> types = Directory.GetFiles(Path.Combine(modFolder, "Assemblies"), "*.dll")
-            .Select(file => AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == AssemblyName.GetAssemblyName(file).Name) ?? Assembly.LoadFrom(file))
+            .Select(file => (file, AssemblyName.GetAssemblyName(file).Name))
+            .Select(dll => AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == dll.Name) ?? Assembly.LoadFrom(dll.file))
             .SelectMany(a => a.GetTypes()).ToList();
         List<Mod> mods = types.Where(t => t.IsSubclassOf(typeof(Mod))).Select(t => (Mod)Activator.CreateInstance(t, new ModContentPack())).ToList();
         foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Defs")).Concat(Directory.GetFiles(Path.Combine(modFolder, "Defs"), "*.xml", SearchOption.AllDirectories)))
