@@ -1,6 +1,6 @@
 /*
  * Keeps this battery's capacity equal to the configured energy storage, at spawn and about once a
- * second, like CompPowerPlantVoid.
+ * second.
  */
 using Verse;
 using RimWorld;

@@ -1,6 +1,6 @@
 /*
  * Keeps this power plant's output equal to the configured setting. It applies the value at spawn
- * and again about once a second, so slider changes reach towers that are already placed.
+ * and again each tick, after the base tick has reset it, so slider changes reach placed towers.
  */
 using Verse;
 using RimWorld;
@@ -18,7 +18,7 @@ namespace GoldenCubeTower
         public override void CompTick()
         {
             base.CompTick();
-            if (parent.Spawned && parent.IsHashIntervalTick(60))
+            if (parent.Spawned)
             {
                 UpdatePowerOutput();
             }

@@ -88,10 +88,15 @@ namespace GoldenCubeTower
                 recipe.fixedIngredientFilter = new ThingFilter();
             }
 
-            recipe.fixedIngredientFilter.SetAllow(DefDatabase<ThingDef>.GetNamed("Steel", false), true);
-            recipe.fixedIngredientFilter.SetAllow(DefDatabase<ThingDef>.GetNamed("ComponentIndustrial", false), true);
-            recipe.fixedIngredientFilter.SetAllow(DefDatabase<ThingDef>.GetNamed("Gold", false), true);
-            recipe.fixedIngredientFilter.SetAllow(DefDatabase<ThingDef>.GetNamed("GoldenCube", false), true);
+            // A missing definition is skipped, as in AddIngredient.
+            foreach (string thingDefName in new[] { "Steel", "ComponentIndustrial", "Gold", "GoldenCube" })
+            {
+                ThingDef thingDef = DefDatabase<ThingDef>.GetNamed(thingDefName, false);
+                if (thingDef != null)
+                {
+                    recipe.fixedIngredientFilter.SetAllow(thingDef, true);
+                }
+            }
         }
     }
 }

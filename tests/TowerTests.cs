@@ -79,6 +79,8 @@ public class TowerTests
         Host.Tick(map, 60);
         Assert.Equal(4000f, tower.GetComp<CompPowerPlant>().PowerOutput);
         Assert.Equal(5000f, tower.GetComp<CompPowerBattery>().Props.storedEnergyMax);
+        Host.Tick(map, 1);
+        Assert.Equal(4000f, tower.GetComp<CompPowerPlant>().PowerOutput);
     }
 
     [Fact]

@@ -28,7 +28,7 @@ namespace RimWorld
     public class CompPowerPlant : ThingComp
     {
         public float PowerOutput { get; set; }
-        public override void PostSpawnSetup(bool respawningAfterLoad) => PowerOutput = -((CompProperties_Power)props).basePowerConsumption;
+        public override void CompTick() => PowerOutput = -((CompProperties_Power)props).basePowerConsumption;
     }
 
     public class CompProperties_Battery : CompProperties { public float storedEnergyMax; }
