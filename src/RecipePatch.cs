@@ -72,21 +72,14 @@ namespace GoldenCubeTower
             ingredient.filter = new ThingFilter();
             ingredient.filter.SetAllow(thingDef, true);
             // For example, a count of 100 makes this entry require 100 steel.
-            ingredient.SetBaseCount((float)count);
+            ingredient.SetBaseCount(count);
 
             recipe.ingredients.Add(ingredient);
         }
 
         private static void UpdateFixedIngredientFilter(RecipeDef recipe)
         {
-            if (recipe.fixedIngredientFilter == null)
-            {
-                recipe.fixedIngredientFilter = new ThingFilter();
-            }
-            else
-            {
-                recipe.fixedIngredientFilter = new ThingFilter();
-            }
+            recipe.fixedIngredientFilter = new ThingFilter();
 
             // A missing definition is skipped, as in AddIngredient.
             foreach (string thingDefName in new[] { "Steel", "ComponentIndustrial", "Gold", "GoldenCube" })
