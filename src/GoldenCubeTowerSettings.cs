@@ -7,7 +7,6 @@
 using UnityEngine;
 using Verse;
 using RimWorld;
-using static RimWorld.FactionDefOf;
 
 namespace GoldenCubeTower
 {

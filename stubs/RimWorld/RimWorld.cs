@@ -15,8 +15,6 @@ namespace RimWorld
         public bool HostileTo(Faction other) => other != this && (hostileToPlayer || other.hostileToPlayer);
     }
 
-    public static class FactionDefOf { }
-
     public class ThoughtDef : Def
     {
         public int stackLimit = 1;
